@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Assets.Scenes.BeforeGame.BeforeGame_Manager_
+{
+    public class BeforeGame_ChoiseButton_BEHAVIOR : MonoBehaviour, IPointerClickHandler
+    {
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            BeforeGame_Manager.searchOpponent();
+        }
+    }
+}
