@@ -1,5 +1,4 @@
 using Assets.Scenes.Game.GameManager_;
-using Assets.Scripts;
 using Kernel;
 using System;
 using System.Collections.Generic;

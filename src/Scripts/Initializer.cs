@@ -1,5 +1,4 @@
 using Kernel;
-using Kernel.Client;
 
 //! ОБЯЗАТЕЛЬНО!!!! должен быть вызван из объекта продюсера
 //! DontDestrontOnLoad

@@ -6,7 +6,6 @@ using System.Linq;
 using TMPro; // means use from unity: Window/Package Manager/TextMeshPro
 using UnityEngine;
 using UnityEngine.UI;
-using static Kernel.Client.Game.Structs;
 
 /// <summary>
 /// Класс хранит методы для создания карты разных размеров и мастей.
@@ -134,14 +133,14 @@ public class CardFactory
     /// <param name="deckId">Идентификатор колоды.</param>
     /// <param name="cardId">Идентификатор карты в колоде.</param>
     /// <param name="gameObjectName">Имя создаваемого объекта карты.</param>
-    public GameObject getCardByCardInfo<BehaviorScript>(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute) // нет <BehaviorScript> : MonoBehaviour из-за unit-тестов а unity придется писать руками
+    public GameObject getCardByCardInfo<BehaviorScript>(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute = null) // нет <BehaviorScript> : MonoBehaviour из-за unit-тестов а unity придется писать руками
     {
         GameObject gameObject = getFilledCardTemplate(deckId, cardId, gameObjectName, substitute);
         gameObject.AddComponent(typeof(BehaviorScript));
         return gameObject;
     }
 
-    public GameObject getCardByCardInfo(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute) 
+    public GameObject getCardByCardInfo(Guid deckId, Guid cardId, string gameObjectName, CardFactory_Substitute substitute = null) 
     {
         return getFilledCardTemplate(deckId, cardId, gameObjectName, substitute);
     }

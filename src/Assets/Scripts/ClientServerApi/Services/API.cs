@@ -1,9 +1,6 @@
 using Assets.common.API;
-using Assets.common.ClientEvents;
-using Assets.common.ClientEvents.INPUT_;
 using Kernel;
 using Kernel.ServerCommunication;
-using Kernel.ServerCommunication.ErrorCode;
 using System;
 using System.IO;
 using System.Net.Http;

@@ -1,10 +1,7 @@
 using Assets.Scenes.Game.GameManager_;
-using Assets.Scripts;
 using Kernel;
 using Kernel.Deck_.Card_;
 using Kernel.ServerCommunication.WebSocket_Messages.GameToClient_interfaces.Effects_;
-using Kernel.ServerCommunication.WebSocket_Messages.GameToServer.Move_;
-using Kernel.ServerCommunication.WebSocket_Messages.ServerToClients;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Kernel;
-using Assets.ClientScripts.Models;
 
 public class MainMenu : MonoBehaviour
 {

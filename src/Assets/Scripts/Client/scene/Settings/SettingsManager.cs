@@ -1,4 +1,3 @@
-using Assets.common.ClientEvents;
 using Kernel;
 using Kernel.ServerCommunication;
 using Kernel.ServerCommunication.UPDATE_USER_SETTINGS_;

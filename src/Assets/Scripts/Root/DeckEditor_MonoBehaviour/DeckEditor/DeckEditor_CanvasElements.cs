@@ -1,7 +1,4 @@
-using Assets.Scripts;
-using Kernel.Deck;
 using Kernel.Deck_.Card_;
-using Kernel.ServerCommunication.Deck_;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using Kernel;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Collections;
 using UnityEngine.EventSystems;
 using static Kernel.GAME_PHASE_TYPE;
 

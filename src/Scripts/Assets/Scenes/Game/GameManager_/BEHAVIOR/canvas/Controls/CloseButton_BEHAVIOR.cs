@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Collections;
 using UnityEngine.EventSystems;
 
 namespace Assets.Scenes.Game.GameManager_.BEHAVIOR.canvas.Controls

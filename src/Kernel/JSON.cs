@@ -1,0 +1,27 @@
+using Newtonsoft.Json;
+
+namespace Kernel
+{
+    // сериализация сообщений клиента и сервера; интерфейсные поля переносят свой тип ($type)
+    public static class JSON
+    {
+        private static JsonSerializerSettings settings;
+
+        public static void createObj()
+        {
+            settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
+        }
+
+        public static string serialize(object value)
+        {
+            if (settings == null) { createObj(); }
+            return JsonConvert.SerializeObject(value, settings);
+        }
+
+        public static T deserialize<T>(string value)
+        {
+            if (settings == null) { createObj(); }
+            return JsonConvert.DeserializeObject<T>(value, settings);
+        }
+    }
+}
