@@ -15,7 +15,7 @@ internal static class API {
     private static string webSocketProtocol = "ws";
     private static string baseProtocol = "http";
 
-    private static string baseUri = "game.example:2412";
+    private static string baseUri = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "game.example:2412";
 
     const string webSocketControllerName = "game";
 
