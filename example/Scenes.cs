@@ -15,6 +15,9 @@ internal static partial class Scenes
         Host.registerScene(ClientMetadata.sceneName_Authorization, authorization);
         Host.registerScene(ClientMetadata.sceneName_Registration, registration);
         Host.registerScene(ClientMetadata.sceneName_MainMenu, mainMenu);
+        Host.registerScene(ClientMetadata.sceneName_Bestiary, bestiary);
+        Host.registerScene(ClientMetadata.sceneName_DeckEditor, deckEditor);
+        Host.registerScene(ClientMetadata.sceneName_Settings, settings);
 
         Host.registerResource("Prefabs/CardTemplate/CardTemplate_Face", cardFace());
         Host.registerResource("Prefabs/CardTemplate/CardTemplate_Shirt", cardShirt());

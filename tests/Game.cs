@@ -13,15 +13,18 @@ public static class Game
     private const int port = 2413;
     private static bool ready;
 
+    private static void boot()
+    {
+        if (ready) { return; }
+        Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + port);
+        GameServer.start(port);
+        Scenes.register();
+        ready = true;
+    }
+
     public static void load(string sceneName)
     {
-        if (!ready)
-        {
-            Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + port);
-            GameServer.start(port);
-            Scenes.register();
-            ready = true;
-        }
+        boot();
         Host.output = message => { };
         ClientMetadata.actualSettings = null;
         Host.start(sceneName);
@@ -39,10 +42,14 @@ public static class Game
     }
 
     // новый пользователь на сервере, вход через сцену авторизации до главного меню
-    public static string signIn()
+    public static string signIn(string login = null)
     {
-        string login = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Users_Manager.registration(new REGISTRATION_Input { login = login, password = "Secret#123" });
+        boot();
+        if (login == null)
+        {
+            login = "user" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Users_Manager.registration(new REGISTRATION_Input { login = login, password = "Secret#123" });
+        }
         load(ClientMetadata.sceneName_Authorization);
         Host.type("Login", login);
         Host.type("Password", "Secret#123");

@@ -94,7 +94,6 @@ namespace UnityEngine.UI
         private int ownValue;
 
         internal List<string> options = new List<string>();
-        internal string shownText = "";
         public UnityEvent<int> onValueChanged = new UnityEvent<int>();
 
         public int value
@@ -105,7 +104,6 @@ namespace UnityEngine.UI
                 int newValue = Math.Clamp(value, 0, Math.Max(options.Count - 1, 0));
                 if (newValue == ownValue) { return; }
                 ownValue = newValue;
-                RefreshShownValue();
                 onValueChanged.Invoke(ownValue);
             }
         }
@@ -114,7 +112,8 @@ namespace UnityEngine.UI
 
         public void AddOptions(List<string> newOptions) { options.AddRange(newOptions); }
 
-        public void RefreshShownValue() { shownText = ownValue < options.Count ? options[ownValue] : ""; }
+        // подпись выбранного варианта: экран показывает варианты и номер выбранного
+        public void RefreshShownValue() { }
     }
 
     public class Slider : Selectable
