@@ -18,6 +18,9 @@ internal static partial class Scenes
         Host.registerScene(ClientMetadata.sceneName_Bestiary, bestiary);
         Host.registerScene(ClientMetadata.sceneName_DeckEditor, deckEditor);
         Host.registerScene(ClientMetadata.sceneName_Settings, settings);
+        Host.registerScene(ClientMetadata.sceneName_BeforeGame, beforeGame);
+        Host.registerScene(ClientMetadata.sceneName_Game, game);
+        Host.registerScene(ClientMetadata.sceneName_EndMatch, endMatch);
 
         Host.registerResource("Prefabs/CardTemplate/CardTemplate_Face", cardFace());
         Host.registerResource("Prefabs/CardTemplate/CardTemplate_Shirt", cardShirt());

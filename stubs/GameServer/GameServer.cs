@@ -27,6 +27,14 @@ public static class GameServer
         app.MapPost("/registration", async (HttpRequest request) => reply(Users_Manager.registration(await read<REGISTRATION_Input>(request))));
         app.MapPost("/updateUserSettings", async (HttpRequest request) => reply(Users_Manager.updateUserSettings(await read<UPDATE_USER_SETTINGS_Input>(request))));
 
+        app.UseWebSockets();
+        app.Map("/game", async (HttpContext context) =>
+        {
+            if (!context.WebSockets.IsWebSocketRequest) { return Results.BadRequest(); }
+            await Match_Manager.serve(await context.WebSockets.AcceptWebSocketAsync());
+            return Results.Empty;
+        });
+
         app.StartAsync().Wait();
         Console.WriteLine("GameServer stand-in: http://localhost:" + port);
         return app;
