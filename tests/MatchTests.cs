@@ -146,7 +146,8 @@ public class MatchTests
                 Host.click("Canvas/PhaseButton");
                 Game.until(() => opponent.state.playerI.phase == GAME_PHASE_TYPE.protection);
                 opponent.playTurn();
-                Game.until(() => Host.find("Canvas/PhaseButton") != null || Host.sceneName == ClientMetadata.sceneName_EndMatch);
+                Game.until(() => Host.sceneName == ClientMetadata.sceneName_EndMatch ||
+                    opponent.state.playerI.phase == GAME_PHASE_TYPE.wait && GameManager.stateMachine.stepPhaseI == GAME_PHASE_TYPE.protection);
             }
             Assert.Equal(ClientMetadata.sceneName_EndMatch, Host.sceneName);
             Assert.Equal(WHO_IS_TYPE.isYou, opponent.whoIsWin);
