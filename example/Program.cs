@@ -2,6 +2,8 @@
 // and takes typed commands: show, click PATH [right], enter PATH, exit PATH, type PATH TEXT, choose PATH N,
 // key KEY, wait SECONDS, quit.
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 using UnityEngine;
 
 internal static class Program
@@ -15,20 +17,40 @@ internal static class Program
         Host.runFrames(3);
         Console.WriteLine("сцена " + Host.sceneName);
 
-        string line;
-        while (!Host.quitting && (line = Console.ReadLine()) != null)
+        // команды читаются в своём потоке, кадры идут всё время, как в Unity
+        var commands = new BlockingCollection<string>();
+        new Thread(() =>
         {
-            string scene = Host.sceneName;
-            try
+            string input;
+            while ((input = Console.ReadLine()) != null) { commands.Add(input); }
+            commands.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        string scene = Host.sceneName;
+        while (!Host.quitting && !commands.IsCompleted)
+        {
+            string line;
+            if (commands.TryTake(out line, 15))
             {
-                execute(line.Trim());
+                try
+                {
+                    execute(line.Trim());
+                }
+                catch (FormatException)
+                {
+                    Console.WriteLine("нужно число: " + line);
+                }
+                Host.wait(0.3);
             }
-            catch (FormatException)
+            else
             {
-                Console.WriteLine("нужно число: " + line);
+                Host.frame();
             }
-            Host.wait(0.3);
-            if (Host.sceneName != scene) { Console.WriteLine("сцена " + Host.sceneName); }
+            if (Host.sceneName != scene)
+            {
+                scene = Host.sceneName;
+                Console.WriteLine("сцена " + scene);
+            }
         }
     }
 
