@@ -58,6 +58,15 @@ internal static partial class Scenes
         return gameObject;
     }
 
+    // плитка колоды: название и аватар героя
+    private static GameObject deckTile()
+    {
+        GameObject tile = node("DeckTile");
+        label("Title", tile);
+        add<Image>("Avatar", tile);
+        return tile;
+    }
+
     // сериализованное поле скрипта, как его выставляет загрузчик сцены Unity
     private static void serialize(object script, string fieldName, object value)
     {

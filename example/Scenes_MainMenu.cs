@@ -31,10 +31,7 @@ internal static partial class Scenes
         GameObject selectDeckPanel = node("SelectDeckPanel", canvas);
         serialize(root, "selectDeckPanel", selectDeckPanel);
         serialize(root, "decksContent", node("Decks", selectDeckPanel));
-        GameObject deckTile = node("DeckTile");
-        label("Title", deckTile);
-        add<Image>("Avatar", deckTile);
-        serialize(root, "decksTemplate", deckTile);
+        serialize(root, "decksTemplate", deckTile());
         button("EditDeck", selectDeckPanel, "Создать колоду", buttons.switchToEditDeckMode);
 
         serialize(root, "cardsContent", node("Cards", canvas));

@@ -19,9 +19,7 @@ internal static partial class Scenes
         GameObject panelChoiceDeck = node("PanelChoiceDeck", canvas);
         serialize(root, "panelChoiceDeck", panelChoiceDeck);
         serialize(root, "decksContent", node("Decks", panelChoiceDeck));
-        GameObject deckTile = node("DeckTile");
-        label("Title", deckTile);
-        add<Image>("Avatar", deckTile);
+        GameObject deckTile = Scenes.deckTile();
         node("Border", deckTile, false);
         deckTile.AddComponent<BeforeGame_DeckTile_BEHAVIOR>();
         serialize(root, "decksTemplate", deckTile);

@@ -14,6 +14,7 @@ public class KernelTests
     [Fact]
     public void gameStateSurvivesJsonRoundTripWithInterfaceMembers()
     {
+        JSON.createObj();
         Guid minionId = Guid.NewGuid();
         Guid effectId = Guid.NewGuid();
         var player = new GameToClient_PlayerI { phase = GAME_PHASE_TYPE.protection, health = 30, money = 3 };

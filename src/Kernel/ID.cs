@@ -22,8 +22,6 @@ namespace Kernel
         public static Dictionary<string, string> getIdInfo(string name)
         {
             var idInfo = new Dictionary<string, string>();
-            if (string.IsNullOrEmpty(name)) { return idInfo; }
-
             string[] parts = name.Split(separator);
             idInfo["Type"] = parts[0];
             if (parts.Length > 1) { idInfo["Guid"] = parts[1]; }

@@ -14,13 +14,11 @@ namespace Kernel
 
         public static string serialize(object value)
         {
-            if (settings == null) { createObj(); }
             return JsonConvert.SerializeObject(value, settings);
         }
 
         public static T deserialize<T>(string value)
         {
-            if (settings == null) { createObj(); }
             return JsonConvert.DeserializeObject<T>(value, settings);
         }
     }

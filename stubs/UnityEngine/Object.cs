@@ -60,8 +60,6 @@ namespace UnityEngine
         private bool active = true;
         private Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -88,11 +86,6 @@ namespace UnityEngine
                 if (component is T) { return (T)(object)component; }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(component => type.IsInstanceOfType(component));
         }
 
         public T AddComponent<T>() where T : Component
