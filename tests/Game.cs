@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Threading;
+using System.Threading.Tasks;
 using Kernel.ServerCommunication.REGISTRATION_;
+using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,12 +15,13 @@ public static class Game
 {
     private const int port = 2413;
     private static bool ready;
+    private static WebApplication server;
 
     private static void boot()
     {
         if (ready) { return; }
         Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + port);
-        GameServer.start(port);
+        server = GameServer.start(port);
         Scenes.register();
         ready = true;
     }
@@ -29,6 +33,15 @@ public static class Game
         ClientMetadata.actualSettings = null;
         Host.start(sceneName);
         Host.runFrames(2);
+    }
+
+    // сервер остановлен (его соединения разорваны) на время действия, затем запускается заново без пользователей
+    public static void withoutServer(Action action)
+    {
+        boot();
+        Task.Run(() => server.StopAsync(new CancellationTokenSource(1000).Token)).Wait();
+        try { action(); }
+        finally { server = Task.Run(() => GameServer.start(port)).Result; }
     }
 
     public static void until(Func<bool> condition, double seconds = 10)

@@ -7,10 +7,14 @@ using Kernel.ServerCommunication.WebSocket_Messages.GameToClient_interfaces;
 using Kernel.ServerCommunication.WebSocket_Messages.GameToClient_interfaces.Entities_;
 using Kernel.ServerCommunication.WebSocket_Messages.GameToClient_interfaces.Effects_;
 using Kernel.ServerCommunication.WebSocket_Messages.MATCHMAKING;
+using Newtonsoft.Json;
 using Xunit;
 
 public class KernelTests
 {
+    // тип не из Kernel: по $type из сообщения не создаётся
+    private class ForeignGameToClient : GameToClient { }
+
     [Fact]
     public void gameStateSurvivesJsonRoundTripWithInterfaceMembers()
     {
@@ -35,5 +39,8 @@ public class KernelTests
         Assert.Equal(4, state.playerEnemy.handCardsCount);
         IGameToClient_Effect effect = state.effects.value[minion.effectIdsWorkingForMe[0]];
         Assert.Equal("flying", effect.skill.getValue());
+
+        var foreign = new MATCHMAKING { firstGameToClient = new ForeignGameToClient() };
+        Assert.Throws<JsonSerializationException>(() => JSON.deserialize<MATCHMAKING>(JSON.serialize(foreign)));
     }
 }

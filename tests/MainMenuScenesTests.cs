@@ -132,6 +132,18 @@ public class MainMenuScenesTests
     }
 
     [Fact]
+    public void settingsWithoutTheUsersValuesOpenOnTheFirstOnes()
+    {
+        Game.signIn();
+        ClientMetadata.getActualSettings().Clear();
+        Game.open("Canvas/Settings", ClientMetadata.sceneName_Settings);
+        Assert.Equal(0, dropdown("Resolution").value);
+        Assert.Equal(0, dropdown("Quality").value);
+        Assert.Equal(0, dropdown("Language").value);
+        Assert.Equal("1280x720", ClientMetadata.getActualSettings()["Client.GameSetting.Resolution"]);
+    }
+
+    [Fact]
     public void cardFactoryColoursSubstitutesAndMakesAnErrorCardForAnUnknownCard()
     {
         Game.signIn();

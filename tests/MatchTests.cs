@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using Assets.common.API;
 using Assets.Scenes.Game.GameManager_;
 using Assets.Scenes.Game.GameManager_.GameManager_StateMachine_;
 using Kernel;
@@ -74,6 +76,27 @@ public class MatchTests
                 Game.until(() => first.received == 1 && second.received == 1);
             }
         }
+    }
+
+    [Fact]
+    public void webSocketAnswersALostAndAnUnreachableServerWithFalseAndASendStaysQuiet()
+    {
+        Game.signIn();
+        string uri = "wss://" + Environment.GetEnvironmentVariable("GAME_SERVER") + "/game";
+        var socket = new WebSocket();
+        bool? connected = null;
+        Task receiving = Task.Run(() => socket.Connent(uri, value => connected = value));
+        Game.until(() => connected == true);
+        Game.withoutServer(() =>
+        {
+            Assert.True(receiving.Wait(5000));
+            Assert.False(connected);
+            Task.Run(() => socket.Send("{}")).Wait();
+
+            connected = null;
+            Task.Run(() => new WebSocket().Connent(uri, value => connected = value)).Wait();
+            Assert.False(connected);
+        });
     }
 
     [Fact]

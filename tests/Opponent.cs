@@ -21,7 +21,7 @@ public class Opponent : IDisposable
 
     public Opponent(Guid deckId)
     {
-        Task.Run(() => socket.ConnectAsync(new Uri("ws://" + Environment.GetEnvironmentVariable("GAME_SERVER") + "/game"), CancellationToken.None)).Wait();
+        Task.Run(() => socket.ConnectAsync(new Uri("wss://" + Environment.GetEnvironmentVariable("GAME_SERVER") + "/game"), CancellationToken.None)).Wait();
         Task.Run(receive);
         send(new MATCHMAKING { userId = userId, wherefromType = WEB_SOCKET_WHEREFROM_TYPE.SERVERROOM_TO_SOCKETSERVER, operationType = MATCHMAKING_OPERATION_TYPE.USER_ADD_TO_MATCHMAKING, deckId = deckId });
     }

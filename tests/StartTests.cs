@@ -17,6 +17,13 @@ public class StartTests
         Game.until(() => Host.find("ErrorMessage") != null);
         Assert.Equal("Учетной записи не существует", Game.text("ErrorMessage"));
         Assert.Equal(ClientMetadata.sceneName_Authorization, Host.sceneName);
+
+        Game.withoutServer(() =>
+        {
+            Host.click("SignIn");
+            Game.until(() => Host.find("ErrorMessage") != null);
+        });
+        Assert.Equal("Сервер недоступен", Game.text("ErrorMessage"));
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public static class GameServer
         WebApplicationBuilder builder = WebApplication.CreateBuilder();
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
         WebApplication app = builder.Build();
-        app.Urls.Add("http://localhost:" + port);
+        app.Urls.Add("https://localhost:" + port);
 
         app.MapPost("/authorization", async (HttpRequest request) => reply(Users_Manager.authorization(await read<AUTHORIZATION_Input>(request))));
         app.MapPost("/registration", async (HttpRequest request) => reply(Users_Manager.registration(await read<REGISTRATION_Input>(request))));
@@ -36,7 +36,7 @@ public static class GameServer
         });
 
         app.StartAsync().Wait();
-        Console.WriteLine("GameServer stand-in: http://localhost:" + port);
+        Console.WriteLine("GameServer stand-in: https://localhost:" + port);
         return app;
     }
 

@@ -34,7 +34,7 @@ namespace Assets.common.API
                 onConnectCallback(true);
                 await Receive();
             }
-            catch (IOException ex)
+            catch (WebSocketException ex)
             {
                 Debug.Log(ex);
                 onConnectCallback(false);
@@ -87,7 +87,7 @@ namespace Assets.common.API
                 ArraySegment<byte> bytesToSend = new ArraySegment<byte>(data, 0, data.Length);
                 await this.webSocket.SendAsync(bytesToSend, WebSocketMessageType.Text, true, CancellationToken.None);
             }
-            catch(IOException ex)
+            catch(WebSocketException ex)
             {
                 Debug.Log(ex);
             }
@@ -106,7 +106,7 @@ namespace Assets.common.API
                     onCloseCallback(true);
                 }
             }
-            catch(IOException ex)
+            catch(WebSocketException ex)
             {
                 Debug.Log(ex);
                 if (onCloseCallback != null)

@@ -33,6 +33,11 @@ public class Authorization : MonoBehaviour {
 
     private void callBackSingInButton<T>(T responceObj) where T : AUTHORIZATION_Output{
 
+      if(responceObj == null) {
+            openAuthorizationErrorMessage("Сервер недоступен");
+            return;
+        }
+
       if(responceObj.message.type.Equals(MESSAGE_TYPE.WARNING)) {
             switch (responceObj.message.description) {
                 case "version": openAuthorizationErrorMessage("Клиент устарел! Обновитесь"); break;

@@ -12,8 +12,8 @@ using UnityEngine;
 internal static class API {
 
     // webSocket Uri
-    private static string webSocketProtocol = "ws";
-    private static string baseProtocol = "http";
+    private static string webSocketProtocol = "wss";
+    private static string baseProtocol = "https";
 
     private static string baseUri = Environment.GetEnvironmentVariable("GAME_SERVER") ?? "game.example:2412";
 
@@ -154,7 +154,7 @@ internal static class API {
 
             callback.Invoke(outputClass);
         }
-        catch (IOException e) {
+        catch (HttpRequestException e) {
             UnityEngine.Debug.Log(e);
 
             callback.Invoke(default(ClassNameOutput));
@@ -221,7 +221,7 @@ internal static class API {
             }
 
         }
-        catch (IOException e) {
+        catch (HttpRequestException e) {
 
             UnityEngine.Debug.Log(e);
             return new HttpResponseMessage();

@@ -67,6 +67,12 @@ public class RegistrationRoot : MonoBehaviour
     private void callBackCreateButton<T>(T responceObj) where T : REGISTRATION_Output
     {
 
+        if (responceObj == null)
+        {
+            openRegistrationErrorMessage("Сервер недоступен");
+            return;
+        }
+
         if (responceObj.message.type.Equals(MESSAGE_TYPE.ERROR) &&
             responceObj.message.description.Equals("duplicateLogin"))
         {

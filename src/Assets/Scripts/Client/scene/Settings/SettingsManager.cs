@@ -109,7 +109,7 @@ public static class SettingsManager {
         }
 
         string currentResolution = settings.ContainsKey(resolutionSetting) ? settings[resolutionSetting] : "";
-        currentResolutionIndex = resolutionPossibleValues.IndexOf(currentResolution);
+        currentResolutionIndex = Math.Max(resolutionPossibleValues.IndexOf(currentResolution), 0);
 
         return resolutionPossibleValues;
     }
@@ -133,7 +133,7 @@ public static class SettingsManager {
         }
        
         string currentQuality = "Client.GameSetting.Quality." + formatedQualityValue + ".DisplayName";
-        currentQualityIndex = qualityPosibleValuesSettings.Keys.ToList().IndexOf(currentQuality);
+        currentQualityIndex = Math.Max(qualityPosibleValuesSettings.Keys.ToList().IndexOf(currentQuality), 0);
 
         foreach (string item in qualityPosibleValuesSettings.Values) {
             qualityPossibleValues.Add(item);
@@ -152,8 +152,9 @@ public static class SettingsManager {
 
         string currentLanguage = "Client.GameSetting.Language";
         string currentLanguageValue = settings.ContainsKey(currentLanguage) ? settings[currentLanguage] : "";
-        Guid currentLanguageKey = new Guid(currentLanguageValue);
-        currentLanguageIndex = ClientMetadata.userInfo.languages.Keys.ToList().IndexOf(currentLanguageKey);
+        Guid currentLanguageKey;
+        Guid.TryParse(currentLanguageValue, out currentLanguageKey);
+        currentLanguageIndex = Math.Max(ClientMetadata.userInfo.languages.Keys.ToList().IndexOf(currentLanguageKey), 0);
 
         return languagesPossibleValues;
     }

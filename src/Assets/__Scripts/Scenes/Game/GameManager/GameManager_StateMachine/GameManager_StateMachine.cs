@@ -36,7 +36,7 @@ namespace Assets.Scenes.Game.GameManager_.GameManager_StateMachine_
                 if (state == null && newState.playerI != null && newState.playerEnemy != null)
                 {
                     var deckIdEnemy = newState.playerEnemy.selectedDeckId;
-                    enemy = new GameManager_StateMachine_PlayerEnemy(VIEW, deckIdEnemy, newState.playerEnemy);
+                    enemy = new GameManager_StateMachine_PlayerEnemy(VIEW, deckIdEnemy, null);
                     VIEW.canvas.renderHeroes(ClientMetadata.beforeGame_selectedDeckId, deckIdEnemy);
                 }
             }
