@@ -5,7 +5,7 @@ using Kernel;
 using Kernel.ServerCommunication.WebSocket_Messages.GameToClient_interfaces.Entities_;
 using UnityEngine;
 
-namespace Assets.Scenes.Game.GameManager_.VIEW.@field.MinionsOnField
+namespace Assets.Scenes.Game.GameManager_.VIEW.field.MinionsOnField
 {
     // отображение для миньонов моих
     internal class MinionsOnField_I : MonoBehaviour
