@@ -130,14 +130,14 @@ namespace Assets.Scenes.Game
             var hero = myHero.transform.localPosition;
             myHero.transform.localPosition = new Vector3(hero.x + widthMyHeroAvatar / 2f, hero.y + widthMyHeroAvatar / 2f, hero.z);
 
-            var widthCanvas = Screen.width - widthMyHeroAvatar - 50 - 50;
+            var widthCanvas = Screen.width - widthMyHeroAvatar - ClientMetadata.marginRight - ClientMetadata.marginRight;
             var heightMyHeroAvatar = 112f;
 
             var myHandRectTransform = myHand.GetComponent<RectTransform>();
             myHandRectTransform.sizeDelta = new Vector2(widthCanvas, heightMyHeroAvatar);
 
             var pos = myHand.transform.localPosition;
-            myHand.transform.localPosition = new Vector3(pos.x - widthCanvas / 2f - 50, pos.y + heightMyHeroAvatar / 2f, pos.z);
+            myHand.transform.localPosition = new Vector3(pos.x - widthCanvas / 2f - ClientMetadata.marginRight, pos.y + heightMyHeroAvatar / 2f, pos.z);
 
             var enemyHalfRectTransform = enemyHalf.GetComponent<RectTransform>();
 
@@ -151,7 +151,7 @@ namespace Assets.Scenes.Game
             enemyHandRectTransform.sizeDelta = new Vector2(widthCanvas, heightMyHeroAvatar);
 
             var enemyHand_localPosition = enemyHand.transform.localPosition;
-            enemyHand.transform.localPosition = new Vector3(enemyHand_localPosition.x - widthCanvas / 2f - 50, enemyHand_localPosition.y - heightMyHeroAvatar / 2f, enemyHand_localPosition.z);
+            enemyHand.transform.localPosition = new Vector3(enemyHand_localPosition.x - widthCanvas / 2f - ClientMetadata.marginRight, enemyHand_localPosition.y - heightMyHeroAvatar / 2f, enemyHand_localPosition.z);
         }
     
         private void OnApplicationQuit()

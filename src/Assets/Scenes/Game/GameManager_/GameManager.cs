@@ -187,7 +187,7 @@ namespace Assets.Scenes.Game.GameManager_
         public static bool getIsAvailableMyMinion(Guid minionGuid)
         {
             var minionsOnField = stateMachine.I.player.minionsOnField;
-            var mLocation = minionsOnField.ContainsKey(minionGuid) ? minionsOnField[minionGuid].location : 0;
+            var mLocation = minionsOnField.ContainsKey(minionGuid) ? minionsOnField[minionGuid].location : ENTITY_ON_FIELD_LOCATION_TYPE.NONE;
 
             if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.openBattleField && mLocation == ENTITY_ON_FIELD_LOCATION_TYPE.first)
             {

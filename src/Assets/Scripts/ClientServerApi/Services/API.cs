@@ -3,6 +3,7 @@ using Kernel;
 using Kernel.ServerCommunication;
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -213,7 +214,7 @@ internal static class API {
 
             response.EnsureSuccessStatusCode();
 
-            if ((int)response.StatusCode == 200) {
+            if (response.StatusCode == HttpStatusCode.OK) {
                 return response;
 
             } else {

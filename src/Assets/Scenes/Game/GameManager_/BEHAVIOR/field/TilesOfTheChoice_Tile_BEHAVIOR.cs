@@ -8,7 +8,7 @@ namespace Assets.Scenes.Game.GameManager_.BEHAVIOR.field
     {
         private void OnMouseDown()
         {            
-            var fieldIndex = Convert.ToInt32(this.name.Split('~')[1]);
+            var fieldIndex = Convert.ToInt32(this.name.Split(ID.separator)[1]);
             var idInfo = ID.getIdInfo(transform.parent.name);
             String type = idInfo["Type"];
             var enType = type == "camp"? ENTITY_ON_FIELD_LOCATION_TYPE.BATTLE_FIELD : type == "portal" ? ENTITY_ON_FIELD_LOCATION_TYPE.PORTAL_SPACE : ENTITY_ON_FIELD_LOCATION_TYPE.NONE;
