@@ -91,7 +91,7 @@ public class CardFactory
             Text type_text = template.transform.Find("activityType").gameObject.GetComponent<Text>();
             TextMeshProUGUI damage_text = template.transform.Find("damage").gameObject.transform.Find("text").gameObject.GetComponent<TextMeshProUGUI>();
             TextMeshProUGUI health_text = template.transform.Find("health").gameObject.transform.Find("text").gameObject.GetComponent<TextMeshProUGUI>();
-            Text description_text = template.transform.Find("description").gameObject.gameObject.transform.Find("text").gameObject.GetComponent<Text>();
+            Text description_text = template.transform.Find("description").gameObject.transform.Find("text").gameObject.GetComponent<Text>();
 
             // Меняем размер шрифта
             cardName_text.fontSize = getResultOfScaling(cardName_text.fontSize, scale);

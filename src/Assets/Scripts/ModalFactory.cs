@@ -54,8 +54,8 @@ public class ModalWindowFactory
         closeButton_component.onClick.AddListener(modal.closeAction);
 
 
-        Color firstButtonedColor = (Color)new Color32(0, 131, 56, 255);
-        Color secondButtonedColor = (Color)new Color32(118, 118, 118, 255);
+        Color firstButtonedColor = new Color32(0, 131, 56, 255);
+        Color secondButtonedColor = new Color32(118, 118, 118, 255);
 
         gameObject.name = "ModalWindow";
         GameObject title = gameObject.transform.Find("Title").gameObject;
