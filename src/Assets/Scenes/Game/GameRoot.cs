@@ -144,8 +144,8 @@ namespace Assets.Scenes.Game
             enemyHalfRectTransform.sizeDelta = new Vector2(0, widthHalf);
             enemyHalfRectTransform.position = new Vector3(0, widthHalf, 0);
 
-            var enemyHeroAvatar = enemyHero.transform.localPosition;
-            enemyHero.transform.localPosition = new Vector3(enemyHeroAvatar.x + widthMyHeroAvatar / 2f, enemyHeroAvatar.y - widthMyHeroAvatar / 2f, enemyHeroAvatar.z);
+            var enemyHero_localPosition = enemyHero.transform.localPosition;
+            enemyHero.transform.localPosition = new Vector3(enemyHero_localPosition.x + widthMyHeroAvatar / 2f, enemyHero_localPosition.y - widthMyHeroAvatar / 2f, enemyHero_localPosition.z);
 
             var enemyHandRectTransform = enemyHand.GetComponent<RectTransform>();
             enemyHandRectTransform.sizeDelta = new Vector2(widthCanvas, heightMyHeroAvatar);

@@ -40,8 +40,8 @@ public class TabNavigation : MonoBehaviour {
                 indexOfGameObject = -1;
 
             } else {
-                Selectable elementIndex = selectedGameObject.GetComponent<Selectable>();
-                int index = items.IndexOf(elementIndex);
+                Selectable selectedElement = selectedGameObject.GetComponent<Selectable>();
+                int index = items.IndexOf(selectedElement);
 
                 if (indexOfGameObject != index) {
                     indexOfGameObject = index;

@@ -7,9 +7,9 @@ public class SettingsView_Checkbox {
     private GameObject fullScreenToggle;
     private GameObject backgroundMode;
 
-    public SettingsView_Checkbox(Dictionary<string, GameObject> dropdownObjects) {
-        fullScreenToggle = dropdownObjects.ContainsKey("fullScreenToggle") ? dropdownObjects["fullScreenToggle"] : null;
-        backgroundMode = dropdownObjects.ContainsKey("backgroundMode") ? dropdownObjects["backgroundMode"] : null;
+    public SettingsView_Checkbox(Dictionary<string, GameObject> checkboxObjects) {
+        fullScreenToggle = checkboxObjects.ContainsKey("fullScreenToggle") ? checkboxObjects["fullScreenToggle"] : null;
+        backgroundMode = checkboxObjects.ContainsKey("backgroundMode") ? checkboxObjects["backgroundMode"] : null;
     }
 
     public void reloadCheckboxValue(SettingsElements checkboxIndex, bool newValue) {

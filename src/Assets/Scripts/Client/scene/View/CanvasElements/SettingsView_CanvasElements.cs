@@ -10,8 +10,8 @@ public class SettingsView_CanvasElements {
     private ModalWindowFactory windowFactory;
     private GameObject modalWindowObject;
 
-    public SettingsView_CanvasElements(Dictionary<string, GameObject> dropdownObjects) {
-        canvas = dropdownObjects.ContainsKey("canvas") ? dropdownObjects["canvas"] : null;
+    public SettingsView_CanvasElements(Dictionary<string, GameObject> canvasElementObjects) {
+        canvas = canvasElementObjects.ContainsKey("canvas") ? canvasElementObjects["canvas"] : null;
         windowFactory = new ModalWindowFactory();
     }
 

@@ -22,7 +22,7 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.canvas.CardsInHand
         }
 
 
-        public void rerender(Guid deckId, FUNC__GENERIC1___GENERIC2<CardFactory_Substitute, Guid> getCardInGameInfoByDeckCardId, List<Guid> oldValue, List<Guid> newValue, Dictionary<Guid, Guid> oldList, Dictionary<Guid, Guid> newList)
+        public void rerender(Guid deckId, FUNC__GENERIC1___GENERIC2<CardFactory_Substitute, Guid> getMoreCardInfo_Data, List<Guid> oldValue, List<Guid> newValue, Dictionary<Guid, Guid> oldList, Dictionary<Guid, Guid> newList)
         {
             removeAll();
             foreach (var deckCardId in newValue)
@@ -33,7 +33,7 @@ namespace Assets.Scenes.Game.GameManager_.VIEW.canvas.CardsInHand
                     return;
                 var cardId = newList[deckCardId];
 
-                var substitute = getCardInGameInfoByDeckCardId(deckCardId);
+                var substitute = getMoreCardInfo_Data(deckCardId);
                 addMyCard(deckId, cardId, deckCardId, substitute);
             }
         }
