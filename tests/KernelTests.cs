@@ -22,7 +22,7 @@ public class KernelTests
         Guid minionId = Guid.NewGuid();
         Guid effectId = Guid.NewGuid();
         var player = new GameToClient_PlayerI { phase = GAME_PHASE_TYPE.protection, health = 30, money = 3 };
-        player.minionsOnField[minionId] = new GameToClient_Entity_Minion { entityId = minionId, location = ENTITY_ON_FIELD_LOCATION_TYPE.camp, locationIndex = 2, damage = 4, effectIdsWorkingForMe = new List<Guid> { effectId } };
+        player.minionsOnField[minionId] = new GameToClient_Entity_Minion { entityId = minionId, location = ENTITY_ON_FIELD_LOCATION_TYPE.first, locationIndex = 2, damage = 4, effectIdsWorkingForMe = new List<Guid> { effectId } };
         var effects = new GameToClient_Effects();
         effects.value[effectId] = new GameToClient_Effect { parentEntityId = minionId, skill = new Deck_Card_Skill { name = Deck_Card_Skill_Name.ability, value = "flying" } };
         var message = new MATCHMAKING

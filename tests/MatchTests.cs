@@ -124,7 +124,7 @@ public class MatchTests
             Host.click("Canvas/PhaseButton");
             Game.until(() => opponent.state.playerI.phase == GAME_PHASE_TYPE.protection);
             Guid zombie = opponent.state.playerI.handCards.Last();
-            opponent.playCard(zombie, ENTITY_ON_FIELD_LOCATION_TYPE.camp, 0);
+            opponent.playCard(zombie, ENTITY_ON_FIELD_LOCATION_TYPE.first, 0);
             opponent.changePhase();
             opponent.changePhase();
             Game.until(() => Host.find("Canvas/PhaseButton") != null && Host.find(minion + "/sleep") == null);
@@ -197,8 +197,8 @@ public class MatchTests
             Host.click("Canvas/PhaseButton");
             Game.until(() => opponent.state.playerI.phase == GAME_PHASE_TYPE.protection);
             received = opponent.received;
-            foreach (Guid deckCardId in opponent.state.playerI.handCards.ToList()) { opponent.playCard(deckCardId, ENTITY_ON_FIELD_LOCATION_TYPE.camp, 0); }
-            opponent.playCard(opponent.state.playerI.handCards.Last(), ENTITY_ON_FIELD_LOCATION_TYPE.camp, 1);
+            foreach (Guid deckCardId in opponent.state.playerI.handCards.ToList()) { opponent.playCard(deckCardId, ENTITY_ON_FIELD_LOCATION_TYPE.first, 0); }
+            opponent.playCard(opponent.state.playerI.handCards.Last(), ENTITY_ON_FIELD_LOCATION_TYPE.first, 1);
             Game.until(() => opponent.received >= received + 4);
             Host.wait(0.3);
             Assert.Equal(received + 4, opponent.received);
@@ -222,9 +222,9 @@ public class MatchTests
             return I.getFirstFreePositionInCamp();
         };
         Assert.Equal(0, firstFree(new List<GameToClient_Entity_Minion>()));
-        Assert.Equal(2, firstFree(new[] { 0, 1, 3 }.Select(i => minion(ENTITY_ON_FIELD_LOCATION_TYPE.camp, i)).ToList()));
+        Assert.Equal(2, firstFree(new[] { 0, 1, 3 }.Select(i => minion(ENTITY_ON_FIELD_LOCATION_TYPE.first, i)).ToList()));
         Assert.Equal(0, firstFree(new List<GameToClient_Entity_Minion> { minion(ENTITY_ON_FIELD_LOCATION_TYPE.second, 0) }));
-        Assert.Equal(-1, firstFree(Enumerable.Range(0, 7).Select(i => minion(ENTITY_ON_FIELD_LOCATION_TYPE.camp, i)).ToList()));
+        Assert.Equal(-1, firstFree(Enumerable.Range(0, 7).Select(i => minion(ENTITY_ON_FIELD_LOCATION_TYPE.first, i)).ToList()));
     }
 
     [Fact]
@@ -232,7 +232,7 @@ public class MatchTests
     {
         using (Opponent opponent = startMatch())
         {
-            GameToClient_Entity_Minion camp = minion(ENTITY_ON_FIELD_LOCATION_TYPE.camp, 0);
+            GameToClient_Entity_Minion camp = minion(ENTITY_ON_FIELD_LOCATION_TYPE.first, 0);
             GameToClient_Entity_Minion portal = minion(ENTITY_ON_FIELD_LOCATION_TYPE.second, 0);
             GameToClient_Entity_Minion asleep = minion(ENTITY_ON_FIELD_LOCATION_TYPE.second, 1);
             asleep.isActive = false;

@@ -74,7 +74,7 @@ public class Opponent : IDisposable
             var card = state.playerI.cardStore[deckCardId];
             if (card.damage < 0 || card.cost > state.playerI.money) { continue; }
             int before = received;
-            playCard(deckCardId, ENTITY_ON_FIELD_LOCATION_TYPE.PORTAL_SPACE, state.playerI.minionsOnField.Count);
+            playCard(deckCardId, ENTITY_ON_FIELD_LOCATION_TYPE.second, state.playerI.minionsOnField.Count);
             Game.until(() => received > before);
         }
         changePhase();

@@ -40,20 +40,13 @@ namespace Kernel
     {
         NONE = 0,
         first,              // линия лагеря, ближняя к игроку
-        second,             // линия портала
-        camp = first,
-        BATTLE_FIELD = first,
-        PORTAL_SPACE = second
+        second              // линия портала
     }
 
     public enum GAME_PHASE_TYPE
     {
         wait = 0,           // ход другого игрока
         protection,         // свой ход: карты разыгрываются, миньоны ходят по всему полю
-        attack,             // поле боя открыто: только линия портала
-        GAME_START_PHASE = wait,
-        MAIN_1_PHASE = protection,
-        onlyWithInTheField = protection,
-        openBattleField = attack
+        attack              // поле боя открыто: только линия портала
     }
 }

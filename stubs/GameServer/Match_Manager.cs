@@ -328,7 +328,7 @@ public static class Match_Manager
         Player enemy = player.room.other(player);
         foreach (IGameToClient_Entity_Minion minion in state.minionsOnField.Values)
         {
-            if (minion.isActive && minion.location == ENTITY_ON_FIELD_LOCATION_TYPE.PORTAL_SPACE) { enemy.state.health -= minion.damage; }
+            if (minion.isActive && minion.location == ENTITY_ON_FIELD_LOCATION_TYPE.second) { enemy.state.health -= minion.damage; }
         }
         if (enemy.state.health <= 0) { player.room.winner = player; }
 

@@ -189,7 +189,7 @@ namespace Assets.Scenes.Game.GameManager_
             var minionsOnField = stateMachine.I.player.minionsOnField;
             var mLocation = minionsOnField.ContainsKey(minionGuid) ? minionsOnField[minionGuid].location : ENTITY_ON_FIELD_LOCATION_TYPE.NONE;
 
-            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.openBattleField && mLocation == ENTITY_ON_FIELD_LOCATION_TYPE.first)
+            if (stateMachine.stepPhaseI == GAME_PHASE_TYPE.attack && mLocation == ENTITY_ON_FIELD_LOCATION_TYPE.first)
             {
                 return false;
             }
@@ -215,10 +215,10 @@ namespace Assets.Scenes.Game.GameManager_
 
             switch (stateMachine.stepPhaseI)
             {
-                case GAME_PHASE_TYPE.onlyWithInTheField:
+                case GAME_PHASE_TYPE.protection:
                     VIEW.field.showTiles(true);
                     break;
-                case GAME_PHASE_TYPE.openBattleField:
+                case GAME_PHASE_TYPE.attack:
                     VIEW.field.showTiles(false);
                     break;
             }

@@ -101,7 +101,7 @@ namespace Assets.Scenes.Game.GameManager_.GameManager_StateMachine_
             var zanyatye = new List<int>();
             foreach (IGameToClient_Entity_Minion minion in (player == null ? new Dictionary<Guid, IGameToClient_Entity_Minion>() : player.minionsOnField).Values)
             {
-                if (minion.location == Kernel.ENTITY_ON_FIELD_LOCATION_TYPE.camp)
+                if (minion.location == Kernel.ENTITY_ON_FIELD_LOCATION_TYPE.first)
                 {
                     zanyatye.Add(minion.locationIndex);
                 }

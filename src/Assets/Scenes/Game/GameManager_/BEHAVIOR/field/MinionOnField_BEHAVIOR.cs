@@ -42,7 +42,7 @@ namespace Assets.Scenes.Game.GameManager_.BEHAVIOR.field
         }
         private void handleMouseClick()
         {
-            if (GameManager.stateMachine.stepPhaseI == GAME_START_PHASE) { return; }
+            if (GameManager.stateMachine.stepPhaseI == wait) { return; }
             var idInfo = getIdInfo();
             String type = idInfo.ContainsKey("Type") ? idInfo["Type"] : "";
             if (type.Equals("EnemyMinion")) { return; };

@@ -11,7 +11,7 @@ namespace Assets.Scenes.Game.GameManager_.BEHAVIOR.field
             var fieldIndex = Convert.ToInt32(this.name.Split(ID.separator)[1]);
             var idInfo = ID.getIdInfo(transform.parent.name);
             String type = idInfo["Type"];
-            var enType = type == "camp"? ENTITY_ON_FIELD_LOCATION_TYPE.BATTLE_FIELD : type == "portal" ? ENTITY_ON_FIELD_LOCATION_TYPE.PORTAL_SPACE : ENTITY_ON_FIELD_LOCATION_TYPE.NONE;
+            var enType = type == "camp"? ENTITY_ON_FIELD_LOCATION_TYPE.first : type == "portal" ? ENTITY_ON_FIELD_LOCATION_TYPE.second : ENTITY_ON_FIELD_LOCATION_TYPE.NONE;
             GameManager.moveMinion(enType, fieldIndex);
         }
     }

@@ -16,7 +16,7 @@ namespace Assets.Scenes.Game.GameManager_.BEHAVIOR.canvas.CardsInHand
             Dictionary<string, string> idInfo = getIdInfo();
             string type = idInfo.ContainsKey("Type") ? idInfo["Type"] : "";
             if (type.Equals("EnemyCard")) { return; }
-            if (type.Equals("MyCard") && GameManager.stateMachine.stepPhaseI == MAIN_1_PHASE)
+            if (type.Equals("MyCard") && GameManager.stateMachine.stepPhaseI == protection)
             {
                 GameManager.playCard(idInfo["Guid"]);
             }
