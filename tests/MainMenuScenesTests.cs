@@ -70,6 +70,10 @@ public class MainMenuScenesTests
         Assert.Equal("1", Game.text("DeckCards/" + undeadCost3 + "/Count"));
         Assert.Equal("1/30", Game.text("ViewCardDeckPanel/CountCards"));
 
+        ClientMetadata.getDeckByDeckId(ClientMetadata.undeadGuid).cards[Guid.Parse(undeadCost3)].prices = "0 0";
+        Host.click("Cards/" + undeadCost3);
+        Assert.Equal("1", Game.text("Cost1/Count"));
+
         Game.open("Canvas/Back", ClientMetadata.sceneName_MainMenu);
     }
 

@@ -49,6 +49,7 @@ namespace Assets.Scenes.DeckEditor.DeckEditor_Manager_.VIEW
             int manaCostIndex = string.IsNullOrEmpty(manaCost) ? -1 : Convert.ToInt32(manaCost);
             if (manaCostIndex < 0) { return; };
             if(manaCostIndex > 7) { manaCostIndex = 7; };
+            if(manaCostIndex < 1) { manaCostIndex = 1; };
             var count = Convert.ToInt32(infographics[manaCostIndex - 1].transform.Find("Count").gameObject.GetComponent<Text>().text);
             if (isActionTypeAdding) { count++; } else { count--;  }
             infographics[manaCostIndex - 1].transform.Find("Scale").gameObject.GetComponent<Slider>().value = count;
