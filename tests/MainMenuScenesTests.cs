@@ -121,6 +121,14 @@ public class MainMenuScenesTests
         Game.open("Canvas/Settings", ClientMetadata.sceneName_Settings);
         Assert.Equal(0, dropdown("Resolution").value);
         Assert.True(Host.find("Canvas/BackgroundMode").GetComponent<Toggle>().isOn);
+
+        Game.withoutServer(() => { });
+        Host.click("Canvas/Close");
+        Host.click("ModalWindow/Buttons/FirstButton");
+        Game.until(() => Game.text("Canvas/ModalWindow/Title") == "Ошибка");
+        Assert.Equal(ClientMetadata.sceneName_Settings, Host.sceneName);
+        Host.click("ModalWindow/Buttons/SecondButton");
+        Assert.Null(Host.find("Canvas/ModalWindow"));
     }
 
     [Fact]

@@ -163,11 +163,13 @@ public static class SettingsManager {
 
     private static void callBackCloseButton<T>(T responceObj) where T : UPDATE_USER_SETTINGS_Output {
 
-        if (responceObj.message.type.Equals(MESSAGE_TYPE.WARNING)) {
+        if (responceObj == null || responceObj.message.type.Equals(MESSAGE_TYPE.WARNING)) {
+            VIEW.canvasElements.renderModalWindow(new ModalFactory_Data { type = ModalWindowType.error, titleText = "Ошибка", textWindow = "Не удалось сохранить настройки" });
             return;
         }
 
         if (responceObj.message.type.Equals(MESSAGE_TYPE.CONFIRMATION)) {
+            closeSettingWindow();
             return;
         }
     }
@@ -201,8 +203,6 @@ public static class SettingsManager {
         };
 
         API.callUpdateUserSettings<UPDATE_USER_SETTINGS_Input, UPDATE_USER_SETTINGS_Output>(input, callBackCloseButton);
-
-        closeSettingWindow();
     }
 
 }

@@ -16,6 +16,7 @@ public class SettingsView_CanvasElements {
     }
 
     public void renderModalWindow(ModalFactory_Data modalFactory_Data) {
+        closeModalWindow();
         modalFactory_Data.secondAction = closeModalWindow;
         modalFactory_Data.closeAction = closeModalWindow;
 
