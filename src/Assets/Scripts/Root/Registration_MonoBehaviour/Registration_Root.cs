@@ -83,6 +83,10 @@ public class RegistrationRoot : MonoBehaviour
             ClientMetadata.isRegistrationSuccessful = true;
             loadAuthorizationScene();
         }
+        else
+        {
+            openRegistrationErrorMessage("Не удалось зарегистрироваться");
+        }
     }
 
     public void createButton()
