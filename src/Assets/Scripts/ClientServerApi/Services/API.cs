@@ -225,7 +225,7 @@ internal static class API {
         catch (HttpRequestException e) {
 
             UnityEngine.Debug.Log(e);
-            return new HttpResponseMessage();
+            return new HttpResponseMessage(HttpStatusCode.ServiceUnavailable);
         }
     }
 
