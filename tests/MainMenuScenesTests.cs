@@ -127,8 +127,7 @@ public class MainMenuScenesTests
         Host.click("ModalWindow/Buttons/FirstButton");
         Game.until(() => Game.text("Canvas/ModalWindow/Title") == "Ошибка");
         Assert.Equal(ClientMetadata.sceneName_Settings, Host.sceneName);
-        Host.click("ModalWindow/Buttons/SecondButton");
-        Assert.Null(Host.find("Canvas/ModalWindow"));
+        Game.open("ModalWindow/Buttons/FirstButton", ClientMetadata.sceneName_MainMenu);
     }
 
     [Fact]
