@@ -163,7 +163,7 @@ public static class SettingsManager {
 
     private static void callBackCloseButton<T>(T responceObj) where T : UPDATE_USER_SETTINGS_Output {
 
-        if (responceObj == null || responceObj.message.type.Equals(MESSAGE_TYPE.WARNING)) {
+        if (responceObj == null || responceObj.message.type.Equals(MESSAGE_TYPE.WARNING) || responceObj.message.type.Equals(MESSAGE_TYPE.ERROR)) {
             VIEW.canvasElements.renderModalWindow(new ModalFactory_Data { type = ModalWindowType.notification, titleText = "Ошибка", textWindow = "Не удалось сохранить настройки", firstAction = closeSettingWindow });
             return;
         }
